@@ -1,0 +1,66 @@
+/*
+ * Shows a spinning, pulsing preview of the crate's item and hands that item to a player who
+ * interacts with the crate. Start picks the item and SetItem spawns the preview. Update animates
+ * the preview, and a successful pickup clears it through SetItem(0).
+ */
+using UnityEngine;
+
+public class ItemCrate : InteractableObject {
+
+    public int ItemIndex;
+    public Vector2 PreviewDistance;
+
+    GameObject preview;
+    Vector3 initialScale;
+    float previewAngle;
+
+    public float RotationSpeed = 1f;
+    public float SizeAnimSpeed = 1f;
+    public float PreviewSize = 1f;
+    
+    public override void OnInteract(Entity caller) {
+        if(caller is Player) {
+            Player player = (Player)caller;
+            // EquipInFreeSlot returns false when the player is dead or every slot is taken, so the
+            // crate keeps its item.
+            if(player.EquipInFreeSlot(ItemIndex)) {
+                SetItem(0);
+            } else {
+                UserInterface.Instance.DisplayMessage("CANNOT EQUIP ITEM.", 500f, 3f);
+            }
+            
+        }
+    }
+
+    public void SetItem(int id) {
+        if(preview != null) Destroy(preview);
+        if(id != 0) {
+            Item item = ItemManager.Instance.SpawnWeapon(ItemIndex);
+            preview = item.gameObject;
+            // Destroying only the Item component leaves the spawned object behind as a plain
+            // visual preview.
+            initialScale = preview.transform.localScale;
+            Destroy(item);
+        }
+    }
+
+    public override void Start() {
+        base.Start();
+        if(ItemIndex == 0) {
+            // Random.Range on ints excludes its upper bound. With five prefabs NumItems is 4, so
+            // Range(0, 3) yields 0 to 2 and the index becomes 1 to 3.
+            ItemIndex = Random.Range(0, ItemManager.Instance.NumItems - 1) + 1;
+        }
+        SetItem(ItemIndex);
+    }
+
+    // Update is called once per frame
+    public void Update() {
+        if(preview != null) {
+            preview.transform.position = (Vector3)((Vector2)transform.position + PreviewDistance);
+            preview.transform.rotation = Quaternion.AngleAxis(previewAngle, Vector3.up);
+            previewAngle += RotationSpeed * Time.deltaTime;
+            preview.transform.localScale = initialScale * PreviewSize * (1 + Mathf.Sin(previewAngle / SizeAnimSpeed) * 0.1f);
+        }
+    }
+}
