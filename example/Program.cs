@@ -259,6 +259,7 @@ public static class Program
 
         EnemySlime slime = Add<EnemySlime>("Slime", 25, 0.4f);
         slime.gameObject.layer = EnemyLayer;
+        slime.transform.rotation = Quaternion.AngleAxis(180, Vector3.up);
         slime.gameObject.AddComponent<Rigidbody2D>();
         slime.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 0.8f);
         slime.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite("Slime", 1, 0.8f);

@@ -182,7 +182,7 @@ public class Controller2D : MonoBehaviour
         float angle = Vector2.Angle(hit.normal, Vector2.up);
         if(angle > maxSlopeAngle)
         {
-            moveAmount.x = Mathf.Sign(hit.normal.x) * (Mathf.Abs(moveAmount.y) - hit.distance) / Mathf.Tan(angle * Mathf.Deg2Rad);
+            moveAmount.x = Mathf.Sign(hit.normal.x) * (Mathf.Abs(moveAmount.y) - hit.distance + skinWidth) / Mathf.Tan(angle * Mathf.Deg2Rad);
             collisions.slopeAngle = angle;
             collisions.slopeNormal = hit.normal;
             collisions.slidingDownMaxSlope = true;
