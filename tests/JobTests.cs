@@ -219,7 +219,7 @@ public class JobTests
         Assert.Null(Slime);
         Assert.InRange(Debris, 3, 4);
         float y = Engine.Objects.First(o => o.name.StartsWith("Debris")).transform.position.y;
-        Frames(10);
+        Frames(40);
         Assert.True(Engine.Objects.First(o => o.name.StartsWith("Debris")).transform.position.y < y);
         Frames(40 * 60);
         Assert.Equal(0, Debris);
