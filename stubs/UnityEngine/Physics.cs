@@ -138,9 +138,12 @@ namespace UnityEngine
             foreach(Rigidbody2D body in Engine.all.OfType<Rigidbody2D>().Where(b => b.gameObject.activeInHierarchy).ToList())
             {
                 var own = Colliders(-1).Where(c => !c.isTrigger && Within(c, body.gameObject)).ToList();
-                var solid = Colliders(-1).Where(c => !c.isTrigger && !Within(c, body.gameObject) && c.GetComponent<Rigidbody2D>() == null
-                    && !own.Any(o => Overlap(o.Corners(), c.Corners()))).ToList();
+                var ownAtStart = own.Select(o => o.Corners()).ToList();
+                // Solid colliders don't move while the body does, so their corners are found once.
+                var solid = Colliders(-1).Where(c => !c.isTrigger && !Within(c, body.gameObject) && c.GetComponent<Rigidbody2D>() == null)
+                    .Select(c => c.Corners()).Where(p => !ownAtStart.Any(o => Overlap(o, p))).ToList();
                 body.velocity += gravity * dt;
+                // A body that lands loses its sideways speed too.
                 if(Move(body, own, solid, new Vector2(0, body.velocity.y * dt))) body.velocity = body.velocity.y < 0 ? Vector2.zero : new Vector2(body.velocity.x, 0);
                 if(Move(body, own, solid, new Vector2(body.velocity.x * dt, 0))) body.velocity.x = 0;
             }
@@ -155,14 +158,14 @@ namespace UnityEngine
         }
 
         // Moves the body as far along step as it goes without entering a solid collider; true when
-        // something stopped it. A body that lands loses its sideways speed too.
-        static bool Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solid, Vector2 step)
+        // something stopped it.
+        static bool Move(Rigidbody2D body, List<Collider2D> own, List<Vector2[]> solid, Vector2 step)
         {
             Vector3 start = body.transform.position;
             bool Blocked(float f)
             {
                 body.transform.position = start + (Vector3)(step * f);
-                return own.Any(o => solid.Any(c => Overlap(o.Corners(), c.Corners())));
+                return own.Select(o => o.Corners()).Any(p => solid.Any(c => Overlap(p, c)));
             }
             if(!Blocked(1)) return false;
             float lo = 0, hi = 1;
