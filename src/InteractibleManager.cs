@@ -20,6 +20,8 @@ public class InteractibleManager : MonoBehaviour
 
     public InteractableObject[] GetAvailableInteractables(Vector3 position)
     {
+        // Destroyed interactables are dropped before the query.
+        interactableObjects.RemoveAll(x => x == null);
         // The test is strict, so an object exactly 3 units away is excluded.
         return interactableObjects.Where(x => (x.transform.position - position).magnitude < 3f).ToArray();
     }

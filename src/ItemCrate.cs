@@ -1,7 +1,7 @@
 /*
  * Shows a spinning, pulsing preview of the crate's item and hands that item to a player who
- * interacts with the crate. Start picks the item and SetItem spawns the preview. Update animates
- * the preview, and a successful pickup clears it through SetItem(0).
+ * interacts with the crate. Start picks the item, and SetItem sets it and spawns its preview.
+ * Update animates the preview, and a successful pickup empties the crate through SetItem(0).
  */
 using UnityEngine;
 
@@ -21,9 +21,9 @@ public class ItemCrate : InteractableObject {
     public override void OnInteract(Entity caller) {
         if(caller is Player) {
             Player player = (Player)caller;
-            // EquipInFreeSlot returns false when the player is dead or every slot is taken, so the
-            // crate keeps its item.
-            if(player.EquipInFreeSlot(ItemIndex)) {
+            // An empty crate, a dead player or a full inventory gets the message, and the crate
+            // keeps its item.
+            if(ItemIndex != 0 && player.EquipInFreeSlot(ItemIndex)) {
                 SetItem(0);
             } else {
                 UserInterface.Instance.DisplayMessage("CANNOT EQUIP ITEM.", 500f, 3f);
@@ -34,6 +34,7 @@ public class ItemCrate : InteractableObject {
 
     public void SetItem(int id) {
         if(preview != null) Destroy(preview);
+        ItemIndex = id;
         if(id != 0) {
             Item item = ItemManager.Instance.SpawnWeapon(ItemIndex);
             preview = item.gameObject;
@@ -48,8 +49,8 @@ public class ItemCrate : InteractableObject {
         base.Start();
         if(ItemIndex == 0) {
             // Random.Range on ints excludes its upper bound. With five prefabs NumItems is 4, so
-            // Range(0, 3) yields 0 to 2 and the index becomes 1 to 3.
-            ItemIndex = Random.Range(0, ItemManager.Instance.NumItems - 1) + 1;
+            // Range(0, 4) yields 0 to 3 and the index becomes 1 to 4.
+            ItemIndex = Random.Range(0, ItemManager.Instance.NumItems) + 1;
         }
         SetItem(ItemIndex);
     }

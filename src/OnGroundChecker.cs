@@ -1,6 +1,6 @@
 /*
  * Forwards trigger contacts with colliders on CollisionMask layers to the parent Entity as its
- * grounded state. Entering a collider sets it to true and leaving one sets it to false.
+ * grounded state: true while it touches at least one such collider.
  */
 using UnityEngine;
 
@@ -10,6 +10,7 @@ public class OnGroundChecker : MonoBehaviour
     public LayerMask CollisionMask;
     
     Entity entity;
+    int groundContacts;
 
     // Use this for initialization
     public void Start()
@@ -19,12 +20,12 @@ public class OnGroundChecker : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.layer.IsInLayerMask(CollisionMask)) entity.SetIsOnGround(true);
+        if (collision.gameObject.layer.IsInLayerMask(CollisionMask)) entity.SetIsOnGround(++groundContacts > 0);
     }
 
     public void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.gameObject.layer.IsInLayerMask(CollisionMask)) entity.SetIsOnGround(false);
+        if (collision.gameObject.layer.IsInLayerMask(CollisionMask)) entity.SetIsOnGround(--groundContacts > 0);
     }
 
 }

@@ -251,16 +251,26 @@ public class JobTests
     public void Job10_Crate()
     {
         ItemCrate crate = Find<ItemCrate>().Single();
+        int id = crate.ItemIndex;
         Put(-1);
         Assert.True(Ui.InteractivleInfoPanel.activeSelf);
         Func<bool> preview = () => Engine.Objects.Any(o => (o.transform.position - new Vector3(0, 1.7f)).magnitude < 0.01f);
-        Assert.True(preview());
-        Press(KeyCode.E);
-        Assert.Equal(crate.ItemIndex, P.Inventory.GetItem(0));
-        Assert.Equal(ItemManager.Instance.ItemPrefabs[crate.ItemIndex].name + "(Clone)", Held);
-        Assert.False(preview());
+        P.EquipItem(3, 0);
         Press(KeyCode.E);
         Assert.Equal("CANNOT EQUIP ITEM.", Message);
+        Assert.True(preview());
+        P.EquipItem(0, 0);
+        Press(KeyCode.E);
+        Assert.Equal(id, P.Inventory.GetItem(0));
+        Assert.Equal(ItemManager.Instance.ItemPrefabs[id].name + "(Clone)", Held);
+        Assert.False(preview());
+        // An emptied crate hands out nothing more, and a destroyed one is out of reach.
+        P.EquipItem(0, 1);
+        Press(KeyCode.E);
+        Assert.Equal(0, P.Inventory.GetItem(1));
+        UnityEngine.Object.Destroy(crate.gameObject);
+        Frames(2);
+        Assert.False(Ui.InteractivleInfoPanel.activeSelf);
     }
 
     [Fact]
