@@ -58,7 +58,7 @@ public class ItemCrate : InteractableObject {
     // Update is called once per frame
     public void Update() {
         if(preview != null) {
-            preview.transform.position = (Vector3)((Vector2)transform.position + PreviewDistance);
+            preview.transform.position = (Vector2)transform.position + PreviewDistance;
             preview.transform.rotation = Quaternion.AngleAxis(previewAngle, Vector3.up);
             previewAngle += RotationSpeed * Time.deltaTime;
             preview.transform.localScale = initialScale * PreviewSize * (1 + Mathf.Sin(previewAngle / SizeAnimSpeed) * 0.1f);

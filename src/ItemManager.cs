@@ -19,7 +19,7 @@ class ItemManager : MonoBehaviour {
     public Item SpawnWeapon(int id) {
         GameObject iGO = Instantiate(ItemPrefabs[id]);
         // Returns null when the prefab has no Weapon component.
-        return (Item)iGO.GetComponent<Weapon>();
+        return iGO.GetComponent<Weapon>();
     }
 
     public Sprite GetSprite(int id) {
