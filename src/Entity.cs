@@ -68,8 +68,8 @@ public abstract class Entity : MonoBehaviour
         {
             // The sine of i/10 of a half turn rises to 1 at i=5 and falls back to about 0 at i=10,
             // so green and blue dip and return, tinting the sprite red for ten frames.
-            float dissortion = Mathf.Abs(Mathf.Sin(i / 10.0f * Mathf.PI));
-            SpriteRenderer.color = new Color(initialColor.r, initialColor.g - dissortion, initialColor.b - dissortion, initialColor.a);
+            float distortion = Mathf.Abs(Mathf.Sin(i / 10.0f * Mathf.PI));
+            SpriteRenderer.color = new Color(initialColor.r, initialColor.g - distortion, initialColor.b - distortion, initialColor.a);
             yield return new WaitForEndOfFrame();
         }
         SpriteRenderer.color = initialColor;

@@ -103,7 +103,7 @@ public class Player : Entity
             }
         }
 
-        HandleInteracables();
+        HandleInteractables();
 
         float deltaScroll = Input.GetAxis("Mouse ScrollWheel");
 
@@ -157,7 +157,7 @@ public class Player : Entity
         Destroy(SelectedItem.gameObject);
     }
 
-    void HandleInteracables() {
+    void HandleInteractables() {
         if(IsDead)
             return;
         InteractableObject[] interactables = InteractibleManager.Instance.GetAvailableInteractables(transform.position);
@@ -172,8 +172,8 @@ public class Player : Entity
     }
 
     public void Attack() {
-        Vector3 mousePosGizmo = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 mousePos = new Vector2(mousePosGizmo.x, mousePosGizmo.y);
+        Vector3 mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 mousePos = new Vector2(mouseWorldPos.x, mouseWorldPos.y);
         // Firing needs the selected slot's cooldown to be spent. A gun also needs the cursor more
         // than 0.1 units to the side the player faces.
         bool fire = SlotCooldowns[selectedItemIndex] <= 0f;

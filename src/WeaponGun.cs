@@ -29,10 +29,10 @@ class WeaponGun : Weapon
         transform.rotation = Quaternion.AngleAxis(90, Vector3.forward) * Quaternion.LookRotation(Vector3.forward, (Vector3)v - Player.Instance.transform.position);
 
         float facing = Player.Instance.Controller.collisions.faceDir;
-        Vector3 rotation = (facing > 0) ? hand.right : hand.right;
+        Vector3 offsetDirection = (facing > 0) ? hand.right : hand.right;
 
-        Vector3 rotateHand = hand.position;
-        rotateHand += rotation * 0.05f; //further from center for walk animation
+        Vector3 newPos = hand.position;
+        newPos += offsetDirection * 0.05f; //further from center for walk animation
 
         Quaternion nE = Quaternion.AngleAxis(180f, Vector3.right) * dR;
 
@@ -43,7 +43,7 @@ class WeaponGun : Weapon
 
         dP = HandTransform.position - transform.position;
 
-        transform.position = (rotateHand - dP);
+        transform.position = (newPos - dP);
 
         Debug.DrawRay(Player.Instance.transform.position, (Vector2)mouseWorldPos - (Vector2)Player.Instance.transform.position);
         Player.Instance.Animator.SetFloat("GunAngle", Vector2.Angle(Vector2.up, (Vector2)mouseWorldPos - (Vector2)Player.Instance.transform.position) / 180);
