@@ -53,7 +53,6 @@ public class SacrificeMenu : MonoBehaviour
             rectTransform.SetParent(transform, false);
 
             rectTransform.anchoredPosition = new Vector2(10, -10 - 110 * numItemSelectButtons);
-            var button = itemSelect.GetComponent<Button>();
             var itemSelectButton = itemSelect.GetComponent<ItemSelectButton>();
             itemSelectButton.ItemImage.sprite = ItemManager.Instance.GetSprite(inventory.GetItem(i));
             itemSelectButton.Slot = i;

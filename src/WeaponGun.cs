@@ -34,8 +34,6 @@ class WeaponGun : Weapon
         Vector3 newPos = hand.position;
         newPos += offsetDirection * 0.05f; //further from center for walk animation
 
-        Quaternion nE = Quaternion.AngleAxis(180f, Vector3.right) * dR;
-
         if (Player.Instance != null && Player.Instance.Controller != null && SpriteRenderer != null)
         {
             SpriteRenderer.flipY = Player.Instance.Controller.collisions.faceDir < 0;
