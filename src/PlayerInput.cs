@@ -3,8 +3,10 @@
 /// horizontal and vertical axes become directional input. Pressing Space starts a jump, and
 /// releasing it applies the early jump cut.
 /// </summary>
-[UnityEngine.RequireComponent(typeof(Player))]
-public class PlayerInput : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+[RequireComponent(typeof(Player))]
+public class PlayerInput : MonoBehaviour
 {
 
     Player player;
@@ -18,12 +20,12 @@ public class PlayerInput : UnityEngine.MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        UnityEngine.Vector2 directionalInput = new UnityEngine.Vector2(UnityEngine.Input.GetAxisRaw("Horizontal"), UnityEngine.Input.GetAxisRaw("Vertical"));
+        Vector2 directionalInput = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
         player.SetDirectionalInput(directionalInput);
 
-        if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
             player.OnJumpInputDown();
-        if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Space))
+        if (Input.GetKeyUp(KeyCode.Space))
             player.OnJumpInputUp();
     }
 
