@@ -96,12 +96,12 @@ public class EnemySlime : Enemy
         }
     }
 
-    void jump(Vector2 direction)
+    void jump(Vector2 velocity)
     {
         if(OnGround)
         {
             Animator.SetTrigger("Jump");
-            jumpVelocity = direction;
+            jumpVelocity = velocity;
         }
     }
 

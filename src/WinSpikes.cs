@@ -34,13 +34,13 @@ public class WinSpikes : MonoBehaviour
     {
 
         // findam o colisor e damageam o player
-        Collider2D[] winToDamage = Physics2D.OverlapAreaAll(spriteRenderer.bounds.min, spriteRenderer.bounds.max, AttackLayerMask.value);
+        Collider2D[] collidersToDamage = Physics2D.OverlapAreaAll(spriteRenderer.bounds.min, spriteRenderer.bounds.max, AttackLayerMask.value);
 
         Debug.DrawLine(spriteRenderer.bounds.min, spriteRenderer.bounds.max);
 
-        foreach (Collider2D win in winToDamage)
+        foreach (Collider2D hit in collidersToDamage)
         {
-            Entity entity = win.gameObject.GetComponent<Entity>();
+            Entity entity = hit.gameObject.GetComponent<Entity>();
 
             if (entity != null)
             {
